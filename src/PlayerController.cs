@@ -65,7 +65,7 @@ public class PlayerController : MonoBehaviour
 	}
 
 	private int currentRank;
-	private string currentTitle="Slave ";
+	public string currentTitle="Slave ";
 	private object maxRank;
 	private bool showComboImage;
 	/// <summary>
@@ -310,9 +310,9 @@ public class PlayerController : MonoBehaviour
 		else GameObject.Find("comboBox").GetComponent<GUITexture>().enabled=false;
 	}
 	
-	private int score=0;
+	public int score=0;
 	private int scorecombo=0;
-	private int maxcombo=0;
+	public int maxcombo=0;
 	public void UpdateScore(object a_score)
 	{
 		score+=System.Convert.ToInt32(a_score);
