@@ -94,6 +94,7 @@ public static class Host
 	static string Format(object value) => value switch
 	{
 		null => "null",
+		Material m => $"Material({Format(m.mainTexture)})",
 		Object o => o.name ?? o.GetType().Name,
 		string s => "\"" + s.Replace("\n", "\\n") + "\"",
 		IDictionary d => "{" + string.Join(", ", d.Keys.Cast<object>().Select(k => $"{k}: {Format(d[k])}")) + "}",
