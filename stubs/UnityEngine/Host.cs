@@ -88,21 +88,24 @@ namespace UnityEngine
 			File.Exists(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png")) ? new Texture2D(1, 1) { name = path } : null;
 	}
 
-	/// <summary>Kept in PlayerPrefs.txt in the current folder, a key a line, escaped.</summary>
+	/// <summary>
+	/// Kept in PlayerPrefs.txt in the current folder, a key a line, escaped: read on first use and
+	/// written on each change.
+	/// </summary>
 	public static class PlayerPrefs
 	{
 		const string file = "PlayerPrefs.txt";
+		static Dictionary<string, string> prefs;
 
-		static Dictionary<string, string> Read() => !File.Exists(file) ? new Dictionary<string, string>() :
+		static Dictionary<string, string> Prefs => prefs ??= !File.Exists(file) ? new Dictionary<string, string>() :
 			File.ReadAllLines(file).Select(l => l.Split('=', 2)).ToDictionary(p => Uri.UnescapeDataString(p[0]), p => Uri.UnescapeDataString(p[1]));
 
-		public static string GetString(string key) => Read().GetValueOrDefault(key, "");
+		public static string GetString(string key) => Prefs.GetValueOrDefault(key, "");
 
 		public static void SetString(string key, string value)
 		{
-			var prefs = Read();
-			prefs[key] = value;
-			File.WriteAllLines(file, prefs.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
+			Prefs[key] = value;
+			File.WriteAllLines(file, Prefs.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
 		}
 	}
 }
