@@ -3,7 +3,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace Boo.Lang.Runtime
 {
@@ -55,15 +54,7 @@ namespace Boo.Lang.Runtime
 		static object Call(MethodInfo method, object target, object[] args)
 		{
 			var converted = method.GetParameters().Select((p, i) => Coerce(args[i], p.ParameterType)).ToArray();
-			try
-			{
-				return method.Invoke(target, converted);
-			}
-			catch (TargetInvocationException e)
-			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
-			}
+			return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, converted, null);
 		}
 
 		/// <summary>The non-generic method of that name whose parameters take the arguments.</summary>

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -66,7 +65,7 @@ namespace UnityEngine
 			Broadcast("FixedUpdate");
 			foreach (var body in scene.Where(g => g.activeInHierarchy).Select(g => g.rigidbody).Where(r => r != null).ToList()) body.Step(Time.deltaTime);
 			Broadcast("Update");
-			foreach (var r in routines.ToList()) if (r.frame < frame && Time.time >= r.until && routines.Contains(r)) Step(r);
+			foreach (var r in routines.ToList()) if (r.frame < frame && Time.time >= r.until) Step(r);
 			Broadcast("LateUpdate");
 			GUI.draws.Clear();
 			GUI.color = new Color(1, 1, 1, 1);
@@ -90,15 +89,7 @@ namespace UnityEngine
 			var key = (b.GetType(), message);
 			if (!messages.TryGetValue(key, out var method))
 				messages[key] = method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-			try
-			{
-				return method?.Invoke(b, null);
-			}
-			catch (TargetInvocationException e)
-			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
-			}
+			return method?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 
 		/// <summary>Runs the routine up to its first yield now; the rest runs after Update.</summary>
