@@ -32,8 +32,9 @@ namespace UnityEngine
 		static bool inFrame;
 		static int frame;
 
-		public static void Hold(string key) => Input.held.Add(key);
-		public static void Release(string key) => Input.held.Remove(key);
+		// A key held or released between two frames is down or up for the next one.
+		public static void Hold(string key) { if (Input.held.Add(key)) Input.down.Add(key); }
+		public static void Release(string key) { if (Input.held.Remove(key)) Input.up.Add(key); }
 		public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
 
 		/// <summary>Empties the scene, as at the program's start.</summary>
@@ -45,6 +46,8 @@ namespace UnityEngine
 			awoken.Clear();
 			started.Clear();
 			Input.held.Clear();
+			Input.down.Clear();
+			Input.up.Clear();
 			Input.axes.Clear();
 			pendingLevel = null;
 		}
@@ -77,8 +80,8 @@ namespace UnityEngine
 			}
 			inFrame = false;
 			if (pendingLevel != null) Load(pendingLevel);
-			Input.heldBefore.Clear();
-			Input.heldBefore.UnionWith(Input.held);
+			Input.down.Clear();
+			Input.up.Clear();
 			frame++;
 			Time.time = frame * Time.deltaTime;
 		}
@@ -146,6 +149,8 @@ namespace UnityEngine
 			pendingLevel = null;
 			foreach (var go in scene.Where(g => g.transform.parent == null && !g.keep).ToList()) Remove(go);
 			build(name);
+			// As in Unity, the new level's objects wake as it loads, before any frame runs.
+			foreach (var b in Running()) if (awoken.Add(b)) Send(b, "Awake");
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		internal static readonly HashSet<string> held = new HashSet<string>(), heldBefore = new HashSet<string>();
+		internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		static string Name(KeyCode key) => key.ToString().Replace("Arrow", "").ToLowerInvariant();
@@ -49,9 +49,9 @@ namespace UnityEngine
 
 		public static bool GetKey(string name) => held.Contains(name);
 		public static bool GetKey(KeyCode key) => GetKey(Name(key));
-		public static bool GetKeyDown(KeyCode key) => held.Contains(Name(key)) && !heldBefore.Contains(Name(key));
+		public static bool GetKeyDown(KeyCode key) => down.Contains(Name(key));
 		public static bool GetButton(string buttonName) => held.Contains(buttonName);
-		public static bool GetButtonUp(string buttonName) => !held.Contains(buttonName) && heldBefore.Contains(buttonName);
+		public static bool GetButtonUp(string buttonName) => up.Contains(buttonName);
 
 		public static float GetAxisRaw(string axisName)
 		{
