@@ -114,7 +114,7 @@ static class Levels
 		player.AddComponent<PlayerController>();
 		player.AddComponent<SteakThrowing>().steakpref = steak.transform;
 		player.AddComponent<SoundPlayer>().sounds = new[] { "punch1", "punch2", "punch3", "baseball", "fanfare", "swordhit", "throw",
-			"scream1", "scream2", "scream3", "scream4", "femalescream", "newrank", "splat" }.Select(Sound).ToArray();
+			"scream1", "scream2", "scream3", "scream4", "femalescream", "newrank", "splatsound" }.Select(Sound).ToArray();
 		var spawner = player.AddComponent<EnemySpawner>();
 		spawner.enemyprefab = soldier.transform;
 		spawner.mouseprefab = mouse.transform;

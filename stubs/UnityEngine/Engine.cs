@@ -55,9 +55,10 @@ namespace UnityEngine
 		static List<MonoBehaviour> Running() =>
 			scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
+		/// <summary>An object destroyed during the frame gets no more messages; it is found until the frame ends.</summary>
 		static void Broadcast(string message)
 		{
-			foreach (var b in Running()) if (started.Contains(b)) Send(b, message);
+			foreach (var b in Running()) if (started.Contains(b) && !destroys.Any(d => d.at <= Time.time && (d.target == b || d.target == b.gameObject))) Send(b, message);
 		}
 
 		public static void Frame()
