@@ -16,5 +16,8 @@ public class StartTests
 
 		Assert.Equal(1, GameObject.Find("Player").GetComponent<Game>().gamestate);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"));
+		Assert.Equal(210, GameObject.Find("PlayButton").transform.position.y);
+		Assert.Equal(208, GameObject.Find("HighScoresButton").transform.position.y);
+		Assert.True(Screen.lockCursor);
 	}
 }
