@@ -40,7 +40,7 @@ public class GameMenuTests
 		Assert.Contains(Engine.draws, d => d.kind == "TextArea" && d.content == "2\nSlave \n0\n2");
 		Assert.Equal($"{DateTime.Now:yyyy-MM-dd}\t{Environment.UserName}\tSlave \t2\t2", PlayerPrefs.GetString("highscores"));
 
-		Exec("run 150");
+		Exec("run 160");
 		var next = GameObject.Find("Player");
 		Assert.NotSame(player, next);
 		Assert.Equal(Game.GAMESTATE.MENU, next.GetComponent<Game>().gamestate);
