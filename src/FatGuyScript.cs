@@ -271,6 +271,7 @@ public class FatGuyScript : MonoBehaviour
 		// knock flies up and away. A target straight ahead on the ground gives (0, 1.5, 1), which
 		// times 15 is a velocity of (0, 22.5, 15).
 		Vector3 target = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), transform.position);
+		target.y = 0;
 		target.Normalize();
 		target += new Vector3(0, 1.5f, 0);
 		// Two-stage punch. The first hit only sets mDieNextHit and stuns the enemy. A later hit,

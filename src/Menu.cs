@@ -80,8 +80,8 @@ public class Menu : MonoBehaviour {
 		
 		else
 		if (menuState == 6) {
-			// State 6 is never left, so this starts another coroutine every frame until the scene
-			// loads.
+			// State 6 is left at once for 7, which nothing handles, so the game starts only once.
+			menuState = 7;
 			StartCoroutine(StartGame());
 		}
 	}

@@ -282,8 +282,8 @@ public class PlayerController : MonoBehaviour
 		// backward.
 		if(Vector3.Dot(transform.forward,rigidbody.velocity)>0){wafastt=-wafastt;}
 		
-		if(Input.GetKey("a"))smallguy.animation["strafeleft"].speed=wafastt;
-		else if(Input.GetKey("d"))smallguy.animation["straferight"].speed=wafastt;
+		if(Input.GetKey("a")||Input.GetKey("left"))smallguy.animation["strafeleft"].speed=wafastt;
+		else if(Input.GetKey("d")||Input.GetKey("right"))smallguy.animation["straferight"].speed=wafastt;
 		else smallguy.animation["walk"].speed=wafastt;
 	}
 	
