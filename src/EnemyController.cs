@@ -35,30 +35,28 @@ public class EnemyController : MonoBehaviour
     {
         mType = RuntimeServices.UnboxInt32(inType);
         
-        object tmp = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+        object renderers = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
         if (RuntimeServices.EqualityOperator(inType,1)) 
         {
-            Texture2D tmp2 = (Texture2D)Resources.Load("romanArmor_diffuse", typeof(Texture2D));
-            Texture2D newTexture1 = (Texture2D)tmp2;
-            object tmp3 = RuntimeServices.GetSlice(tmp, "", new object[]{ 0});
-            object tmp4 = UnityScript.Lang.UnityRuntimeServices.GetProperty(tmp3, "material");
-            RuntimeServices.SetProperty(tmp4, "mainTexture", newTexture1);
+            Texture2D newTexture1 = (Texture2D)Resources.Load("romanArmor_diffuse", typeof(Texture2D));
+            object renderer = RuntimeServices.GetSlice(renderers, "", new object[]{ 0});
+            object material = UnityScript.Lang.UnityRuntimeServices.GetProperty(renderer, "material");
+            RuntimeServices.SetProperty(material, "mainTexture", newTexture1);
             // Writes the changed material and renderer back so the new texture takes effect.
-            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{ new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(tmp3, "material", tmp4), new UnityScript.Lang.UnityRuntimeServices.SliceValueTypeChange(tmp, 0, tmp3)});
+            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{ new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(renderer, "material", material), new UnityScript.Lang.UnityRuntimeServices.SliceValueTypeChange(renderers, 0, renderer)});
             transform.localScale = new Vector3(1.25f, 1.25f, 1.25f);
             mDieNextHit = false;
         }
         else if (RuntimeServices.EqualityOperator(inType,2)) 
         {
-            Texture2D tmp5 = (Texture2D)Resources.Load("romanSpeed_diffuse", typeof(Texture2D));
-            Texture2D newTexture2 = (Texture2D)tmp5;
-            object tmp6 = RuntimeServices.GetSlice(tmp, "", new object[]{ 0});
-            object tmp7 = UnityScript.Lang.UnityRuntimeServices.GetProperty(tmp6, "material");
-            RuntimeServices.SetProperty(tmp7, "mainTexture", newTexture2);
-            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{ new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(tmp6, "material", tmp7), new UnityScript.Lang.UnityRuntimeServices.SliceValueTypeChange(tmp, 0, tmp6)});
+            Texture2D newTexture2 = (Texture2D)Resources.Load("romanSpeed_diffuse", typeof(Texture2D));
+            object renderer = RuntimeServices.GetSlice(renderers, "", new object[]{ 0});
+            object material = UnityScript.Lang.UnityRuntimeServices.GetProperty(renderer, "material");
+            RuntimeServices.SetProperty(material, "mainTexture", newTexture2);
+            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{ new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(renderer, "material", material), new UnityScript.Lang.UnityRuntimeServices.SliceValueTypeChange(renderers, 0, renderer)});
             transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            object tmp8 = GetComponentsInChildren(typeof(Animation));
-            RuntimeServices.SetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(tmp8, "", new object[]{ 0}), "animation", new object[]{ "idle"}), "speed", 1.4f);
+            object animations = GetComponentsInChildren(typeof(Animation));
+            RuntimeServices.SetProperty(RuntimeServices.GetSlice(RuntimeServices.GetSlice(animations, "", new object[]{ 0}), "animation", new object[]{ "idle"}), "speed", 1.4f);
         }
     }
     
@@ -117,7 +115,7 @@ public class EnemyController : MonoBehaviour
                     float bonusdamage = 1.0f;
                     // Damage is 1, 1.25 for type 1 and 0.75 for type 2. It is sent negative.
                     if (mType == 1) bonusdamage = 1.25f; else if (mType == 2) bonusdamage = 0.75f;
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(player.GetComponent(typeof(PlayerController)), "UpdateHealth", new object[]{ (float)(-bonusdamage)}, typeof(MonoBehaviour));
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(player.GetComponent(typeof(PlayerController)), "UpdateHealth", new object[]{ -bonusdamage}, typeof(MonoBehaviour));
                     UnityScript.Lang.UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("SoundPlayer"), "PlaySwordHit", new object[0], typeof(MonoBehaviour));
                     
                     // 50 * 0.5 = 25 steps, which is 0.5 s at the default 50 fixed steps per
@@ -135,16 +133,16 @@ public class EnemyController : MonoBehaviour
     
     public virtual void ToggleStars(object turnon)
     {
-        object tmp = GetComponentsInChildren(typeof(ParticleEmitter));
-        IEnumerator tmp2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(tmp);
-        while (tmp2.MoveNext()) 
+        object particles = GetComponentsInChildren(typeof(ParticleEmitter));
+        IEnumerator emitters = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(particles);
+        while (emitters.MoveNext()) 
         {
-            object star = tmp2.Current;
+            object star = emitters.Current;
             // Only emitters named "star_stunned" are switched. The others are left untouched.
             if (RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(star, "name"), "star_stunned")) 
             {
                 RuntimeServices.SetProperty(star, "emit", turnon);
-                UnityScript.Lang.UnityRuntimeServices.Update(tmp2, star);
+                UnityScript.Lang.UnityRuntimeServices.Update(emitters, star);
             }
         }
     }
