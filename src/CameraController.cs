@@ -38,10 +38,10 @@ public class CameraController : MonoBehaviour
         // rotation.
         if (target.GetComponent("PlayerController")) 
         {
-            object tmp = UnityScript.Lang.UnityRuntimeServices.GetProperty(target.GetComponent("PlayerController"), "yrot");
-            object tmp2 = UnityScript.Lang.UnityRuntimeServices.GetProperty(target.GetComponent("PlayerController"), "xrot");
+            object yrot = UnityScript.Lang.UnityRuntimeServices.GetProperty(target.GetComponent("PlayerController"), "yrot");
+            object xrot = UnityScript.Lang.UnityRuntimeServices.GetProperty(target.GetComponent("PlayerController"), "xrot");
             // xrot is pitch, yrot is yaw, and roll is always zero.
-            Quaternion rotation = Quaternion.Euler(RuntimeServices.UnboxSingle(tmp2), RuntimeServices.UnboxSingle(tmp), 0);
+            Quaternion rotation = Quaternion.Euler(RuntimeServices.UnboxSingle(xrot), RuntimeServices.UnboxSingle(yrot), 0);
             Vector3 position = target.position + targetOffset;
             // The camera sits behind the pivot, along the rotated backward vector.
             Vector3 direction = rotation * -Vector3.forward;
@@ -81,7 +81,7 @@ public class CameraController : MonoBehaviour
     public virtual bool IsMuted()
     {
         // Counts as muted only when the volume is exactly 0.
-        return RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GetComponent("AudioListener"), "volume"), 0f) ? true : false;
+        return RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GetComponent("AudioListener"), "volume"), 0f);
     }
     
     public virtual void ToggleMute()

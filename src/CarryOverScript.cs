@@ -36,7 +36,7 @@ public class CarryOverScript : MonoBehaviour
     
     public virtual bool IsMuted()
     {
-        return RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Main Camera").GetComponent("AudioListener"), "volume"), 0f) ? true : false;
+        return RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GameObject.Find("Main Camera").GetComponent("AudioListener"), "volume"), 0f);
     }
     
     public virtual void ToggleMute()
