@@ -61,7 +61,7 @@ public class FatGuyScript : MonoBehaviour
 		{
 			if (killtimer > 0)
 			{
-				killtimer = checked(killtimer - 1);
+				killtimer = killtimer - 1;
 			}
 			else
 			{
@@ -84,7 +84,7 @@ public class FatGuyScript : MonoBehaviour
 					RotateTo(Quaternion.LookRotation(-toMouse));
 					// The flee push is 10% stronger than the steak chase push.
 					rigidbody.AddForce(transform.forward * moveForce * 1.1f);
-					mouseIndex = checked(mouseIndex + 1);
+					mouseIndex = mouseIndex + 1;
 				}
 			}
 			object toTarget = null;
@@ -116,7 +116,7 @@ public class FatGuyScript : MonoBehaviour
 							steakDist = dist;
 						}
 					}
-					steakIndex = checked(steakIndex + 1);
+					steakIndex = steakIndex + 1;
 				}
 				// Within 1.8 units the steak counts as eaten. It is destroyed and his spin is
 				// stopped.
@@ -155,13 +155,13 @@ public class FatGuyScript : MonoBehaviour
 					nearestEnemy = enemies[enemyIndex];
 					enemyDist = dist;
 				}
-				enemyIndex = checked(enemyIndex + 1);
+				enemyIndex = enemyIndex + 1;
 			}
 			// Enemies closer than jenkdist (3) are punched. Those from 3 up to 4 are only faced,
 			// which turns him toward them as they come near.
 			if (!(enemyDist < jenkdist))
 			{
-				if (enemyDist < checked(jenkdist + 1))
+				if (enemyDist < jenkdist + 1)
 				{
 					if (!chasingSteak && !inPaniek)
 					{
@@ -328,12 +328,12 @@ public class FatGuyScript : MonoBehaviour
 				}, typeof(MonoBehaviour));
 				UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("PlayerController"), "UpdateScore", new object[1] { 1 }, typeof(MonoBehaviour));
 				UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("SoundPlayer"), "PlayPunch", new object[0], typeof(MonoBehaviour));
-				object quirks = UnityRuntimeServices.GetProperty(RuntimeServices.Invoke(a_target, "GetComponent", new object[1] { "EnemyController" }), "mType");
-				UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("SoundPlayer"), "PlayScream", new object[1] { quirks }, typeof(MonoBehaviour));
+				object enemyType = UnityRuntimeServices.GetProperty(RuntimeServices.Invoke(a_target, "GetComponent", new object[1] { "EnemyController" }), "mType");
+				UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("SoundPlayer"), "PlayScream", new object[1] { enemyType }, typeof(MonoBehaviour));
 				// killcounter counts launches within the killtimer window. Each launch resets the
 				// window to 50 physics steps, and FixedUpdate clears the counter once the window
 				// runs out.
-				killcounter = checked(killcounter + 1);
+				killcounter = killcounter + 1;
 				killtimer = 50;
 				// The fifth launch inside one window plays the extra sound and starts the count
 				// again from zero.
@@ -345,113 +345,112 @@ public class FatGuyScript : MonoBehaviour
 				}
 				GameObject.Find("Blood_particle").transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
 				UnityRuntimeServices.Invoke(GameObject.Find("Blood_particle").GetComponent(typeof(ParticleEmitter)), "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
-				GameObject prefab = GameObject.Find("smack_particle");
-				object particles1 = GameObject.Find("stars").GetComponent(typeof(ParticleEmitter));
-				object particles2 = GameObject.Find("boingtext").GetComponent(typeof(ParticleEmitter));
-				prefab.transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
-				UnityRuntimeServices.Invoke(particles1, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
-				UnityRuntimeServices.Invoke(particles2, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
+				GameObject smack = GameObject.Find("smack_particle");
+				object stars = GameObject.Find("stars").GetComponent(typeof(ParticleEmitter));
+				object boingText = GameObject.Find("boingtext").GetComponent(typeof(ParticleEmitter));
+				smack.transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
+				UnityRuntimeServices.Invoke(stars, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(boingText, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
 				// Particle emitters on the launched enemy are switched off so they do not keep
 				// emitting while it flies.
 				object particles3 = UnityRuntimeServices.Invoke(a_target, "GetComponentsInChildren", new object[1] { typeof(ParticleEmitter) }, typeof(MonoBehaviour));
 				IEnumerator emitters = UnityRuntimeServices.GetEnumerator(particles3);
 				while (emitters.MoveNext())
 				{
-					object currObj = emitters.Current;
-					RuntimeServices.SetProperty(currObj, "emit", false);
-					UnityRuntimeServices.Update(emitters, currObj);
+					object emitter = emitters.Current;
+					RuntimeServices.SetProperty(emitter, "emit", false);
+					UnityRuntimeServices.Update(emitters, emitter);
 				}
-				// Random.Range with ints excludes the upper bound, so counter is 0 to 3 and picks
+				// Random.Range with ints excludes the upper bound, so dropKind is 0 to 3 and picks
 				// one of four drop kinds.
-				int counter = UnityEngine.Random.Range(0, 4);
-				object pos = null;
+				int dropKind = UnityEngine.Random.Range(0, 4);
+				object drop = null;
 				object position = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position");
 				// The enemy's mType picks the prefab variant, with values other than 0 and 1
 				// falling to the last choice.
-				if (counter == 0)
+				if (dropKind == 0)
 				{
-					if (RuntimeServices.EqualityOperator(quirks, 0))
+					if (RuntimeServices.EqualityOperator(enemyType, 0))
 					{
-						pos = UnityEngine.Object.Instantiate(helmetPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(helmetPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
 					}
-					else if (RuntimeServices.EqualityOperator(quirks, 1))
+					else if (RuntimeServices.EqualityOperator(enemyType, 1))
 					{
-						pos = UnityEngine.Object.Instantiate(helmetPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(helmetPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
 					}
 					else
 					{
-						pos = UnityEngine.Object.Instantiate(helmetPrefab_Speed, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(helmetPrefab_Speed, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 2, 0)), Quaternion.identity);
 					}
 				}
-				else if (counter == 1)
+				else if (dropKind == 1)
 				{
-					if (RuntimeServices.EqualityOperator(quirks, 0))
+					if (RuntimeServices.EqualityOperator(enemyType, 0))
 					{
-						pos = UnityEngine.Object.Instantiate(shieldPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(shieldPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
 					}
-					else if (RuntimeServices.EqualityOperator(quirks, 1))
+					else if (RuntimeServices.EqualityOperator(enemyType, 1))
 					{
-						pos = UnityEngine.Object.Instantiate(shieldPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(shieldPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
 					}
 					else
 					{
-						pos = UnityEngine.Object.Instantiate(shieldPrefab_Speed, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(shieldPrefab_Speed, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
 					}
 				}
-				else if (counter == 2)
+				else if (dropKind == 2)
 				{
 					// The sword has only two variants, so mType 0 and every value other than 1 get
 					// swordPrefab.
-					if (RuntimeServices.EqualityOperator(quirks, 1))
+					if (RuntimeServices.EqualityOperator(enemyType, 1))
 					{
-						pos = UnityEngine.Object.Instantiate(swordPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(swordPrefab_Armor, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
 					}
 					else
 					{
-						pos = UnityEngine.Object.Instantiate(swordPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
+						drop = UnityEngine.Object.Instantiate(swordPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), Quaternion.identity);
 					}
 				}
-				else if (counter == 3)
+				else if (dropKind == 3)
 				{
 					// Sandals take the enemy's rotation and keep their prefab physics. Every other
 					// drop is thrown along the launch direction.
-					pos = UnityEngine.Object.Instantiate(sandalsPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "rotation"));
+					drop = UnityEngine.Object.Instantiate(sandalsPrefab, (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", position, new Vector3(0, 1, 0)), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "rotation"));
 				}
-				// pos holds an instance only when counter is 0 to 2. Only those drops get a
-				// rigidbody setup here.
-				if (counter != 3)
+				// Only drop kinds 0 to 2 get a rigidbody setup here.
+				if (dropKind != 3)
 				{
-					object dropBody = UnityRuntimeServices.GetProperty(pos, "rigidbody");
+					object dropBody = UnityRuntimeServices.GetProperty(drop, "rigidbody");
 					RuntimeServices.SetProperty(dropBody, "velocity", target * 15);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 					{
-						new UnityRuntimeServices.MemberValueTypeChange(pos, "rigidbody", dropBody)
+						new UnityRuntimeServices.MemberValueTypeChange(drop, "rigidbody", dropBody)
 					});
-					dropBody = UnityRuntimeServices.GetProperty(pos, "rigidbody");
+					dropBody = UnityRuntimeServices.GetProperty(drop, "rigidbody");
 					RuntimeServices.SetProperty(dropBody, "drag", 1);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 					{
-						new UnityRuntimeServices.MemberValueTypeChange(pos, "rigidbody", dropBody)
+						new UnityRuntimeServices.MemberValueTypeChange(drop, "rigidbody", dropBody)
 					});
-					dropBody = UnityRuntimeServices.GetProperty(pos, "rigidbody");
+					dropBody = UnityRuntimeServices.GetProperty(drop, "rigidbody");
 					RuntimeServices.SetProperty(dropBody, "angularDrag", 1);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 					{
-						new UnityRuntimeServices.MemberValueTypeChange(pos, "rigidbody", dropBody)
+						new UnityRuntimeServices.MemberValueTypeChange(drop, "rigidbody", dropBody)
 					});
-					dropBody = UnityRuntimeServices.GetProperty(pos, "rigidbody");
+					dropBody = UnityRuntimeServices.GetProperty(drop, "rigidbody");
 					RuntimeServices.SetProperty(dropBody, "maxAngularVelocity", 10000);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 					{
-						new UnityRuntimeServices.MemberValueTypeChange(pos, "rigidbody", dropBody)
+						new UnityRuntimeServices.MemberValueTypeChange(drop, "rigidbody", dropBody)
 					});
-					dropBody = UnityRuntimeServices.GetProperty(pos, "rigidbody");
+					dropBody = UnityRuntimeServices.GetProperty(drop, "rigidbody");
 					RuntimeServices.SetProperty(dropBody, "constraints", RigidbodyConstraints.None);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 					{
-						new UnityRuntimeServices.MemberValueTypeChange(pos, "rigidbody", dropBody)
+						new UnityRuntimeServices.MemberValueTypeChange(drop, "rigidbody", dropBody)
 					});
-					UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(pos, "rigidbody"), "AddTorque", new object[4]
+					UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(drop, "rigidbody"), "AddTorque", new object[4]
 					{
 						UnityEngine.Random.value * 500,
 						UnityEngine.Random.value * 500,
@@ -480,12 +479,12 @@ public class FatGuyScript : MonoBehaviour
 			UnityRuntimeServices.Invoke(GameObject.Find("Player").GetComponent("SoundPlayer"), "PlayPunch", new object[0], typeof(MonoBehaviour));
 			GameObject.Find("Blood_particle").transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
 			UnityRuntimeServices.Invoke(GameObject.Find("Blood_particle").GetComponent(typeof(ParticleEmitter)), "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
-			GameObject prefab = GameObject.Find("smack_particle");
-			object particles1 = GameObject.Find("stars").GetComponent(typeof(ParticleEmitter));
-			object particles2 = GameObject.Find("boingtext").GetComponent(typeof(ParticleEmitter));
-			prefab.transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
-			UnityRuntimeServices.Invoke(particles1, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
-			UnityRuntimeServices.Invoke(particles2, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
+			GameObject smack = GameObject.Find("smack_particle");
+			object stars = GameObject.Find("stars").GetComponent(typeof(ParticleEmitter));
+			object boingText = GameObject.Find("boingtext").GetComponent(typeof(ParticleEmitter));
+			smack.transform.position = (Vector3)RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(a_target, "transform"), "position"), new Vector3(0, 1.5f, 0));
+			UnityRuntimeServices.Invoke(stars, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(boingText, "Emit", new object[1] { 1 }, typeof(MonoBehaviour));
 		}
 	}
 
