@@ -84,11 +84,11 @@ public class EnemySpawner : MonoBehaviour
           // whatever the score.
           if (enemywave > 2)
           {
-             bool activeEmemies = true; //check for outstanding enemies
+             bool noEnemiesLeft = true; //check for outstanding enemies
              // Any tagged enemy still alive clears the flag, so the next wave waits for it.
              foreach( GameObject enemyObject in GameObject.FindGameObjectsWithTag("Enemy"))
-                    activeEmemies = false;
-             if(activeEmemies)
+                    noEnemiesLeft = false;
+             if(noEnemiesLeft)
                 StartCoroutine(SpawnWave((enemywave + 1)));
           }
         
@@ -177,8 +177,8 @@ public class EnemySpawner : MonoBehaviour
         else // Standard pattern, spawns a random wave at a random spawn point every X seconds
         {
           // Wave n spawns 2n enemies, one every 0.5 s; for example, wave 4 spawns 8 over 4 s.
-          var numemenies = enemywave*2;
-          for(var i=0;i<numemenies;i++)
+          var numenemies = enemywave*2;
+          for(var i=0;i<numenemies;i++)
           {
               SpawnRandom();
               yield return new WaitForSeconds(0.5f);
@@ -202,14 +202,14 @@ public class EnemySpawner : MonoBehaviour
             pos = GameObject.Find("SpawnPoint3").transform.position;
         else
             pos = GameObject.Find("SpawnPoint4").transform.position;
-        var y =0; // Type of enemies to spawn, 0=common enemy, 1=blob, 2=blue floater
+        var enemyType =0; // Type of enemies to spawn, 0=common enemy, 1=blob, 2=blue floater
         if (enemywave > 12)
-            y = Random.Range(-1,3);
+            enemyType = Random.Range(-1,3);
         else if (enemywave > 8)
-            y = Random.Range(-1,2);
-        if (y==-1)
-           y=0;
+            enemyType = Random.Range(-1,2);
+        if (enemyType==-1)
+           enemyType=0;
         enemy = Instantiate(enemyprefab, pos, Quaternion.identity);
-        (enemy as Transform).GetComponent<EnemyController>().SetType(y);
+        (enemy as Transform).GetComponent<EnemyController>().SetType(enemyType);
     }
 }
