@@ -15,9 +15,9 @@ public class PlayerController : MonoBehaviour
 		initialPos=transform.position;
 		
 		// With maxdisttofatguy at 7 this scales the chain by 0.7 on every axis.
-		var a=maxdisttofatguy*0.1f/1;
+		var chainScale=maxdisttofatguy*0.1f;
 		
-		GameObject.Find("chain").transform.localScale=new Vector3(a,a,a);
+		GameObject.Find("chain").transform.localScale=new Vector3(chainScale,chainScale,chainScale);
 	}
 	public float speed=25f;
 	public float gravity=10f;
@@ -208,8 +208,8 @@ public class PlayerController : MonoBehaviour
 			{
 				var diff=GameObject.FindGameObjectsWithTag("Mouse")[m].transform.position-transform.position;
 				diff.y=0;
-				var magg=diff.magnitude;
-				if(magg<1.2f)
+				var dist=diff.magnitude;
+				if(dist<1.2f)
 				{
 					GameObject.Find("splat").transform.position=GameObject.FindGameObjectsWithTag("Mouse")[m].transform.position+new Vector3(0,1,0);
 					GameObject.Find("splat").GetComponent<ParticleEmitter>().Emit(1);
@@ -271,20 +271,20 @@ public class PlayerController : MonoBehaviour
 			smallguy.animation.CrossFade("walk");
 		}//walk
 		
-		var velooo=rigidbody.velocity;
-		velooo.y=0;
+		var flatVelocity=rigidbody.velocity;
+		flatVelocity.y=0;
 		// Animation speed follows ground speed, reaching full speed at 1.5 units per second.
-		var wafastt=velooo.magnitude/1.5f;
+		var animSpeed=flatVelocity.magnitude/1.5f;
 
-		if(wafastt>1)wafastt=1;
+		if(animSpeed>1)animSpeed=1;
 
 		// Moving forward plays the clips in reverse, so the rig's clips are authored facing
 		// backward.
-		if(Vector3.Dot(transform.forward,rigidbody.velocity)>0){wafastt=-wafastt;}
+		if(Vector3.Dot(transform.forward,rigidbody.velocity)>0){animSpeed=-animSpeed;}
 		
-		if(Input.GetKey("a")||Input.GetKey("left"))smallguy.animation["strafeleft"].speed=wafastt;
-		else if(Input.GetKey("d")||Input.GetKey("right"))smallguy.animation["straferight"].speed=wafastt;
-		else smallguy.animation["walk"].speed=wafastt;
+		if(Input.GetKey("a")||Input.GetKey("left"))smallguy.animation["strafeleft"].speed=animSpeed;
+		else if(Input.GetKey("d")||Input.GetKey("right"))smallguy.animation["straferight"].speed=animSpeed;
+		else smallguy.animation["walk"].speed=animSpeed;
 	}
 	
 	
