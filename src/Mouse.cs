@@ -6,7 +6,6 @@ public class Mouse : MonoBehaviour {
 	bool goingleft = false;
 	public
 	virtual void Start () {
-		Vector3 target = new Vector3(((float)(0))/1,((float)(0))/1,((float)(0))/1);
 		addedangle = 0;
 	}
 	

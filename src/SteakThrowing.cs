@@ -28,21 +28,21 @@ public class SteakThrowing : MonoBehaviour
 				var pos=GetReleasePosition();
 				var velo=GetReleaseVelocity();
 
-				var a=velo;
-				a.y=0;
+				var flatVelo=velo;
+				flatVelo.y=0;
 				
 				// Fixed gravity used only for the aim marker, not the steak's physics.
-				var go=16;
+				var gravity=16;
 				
-				var oy=velo.y/go;
+				var riseTime=velo.y/gravity;
 				
 				// Rough landing estimate: horizontal velocity times rise time plus a whole-second
 				// fall time, then set just above the ground.
-				var upBoundTime=pos.y+(go*0.5f)*(oy*oy);
-				var upBoundY=0;
-				if(upBoundTime/(go*0.5f)>0)upBoundY=(int)Mathf.Sqrt(upBoundTime/(go*0.5f));
+				var apexHeight=pos.y+(gravity*0.5f)*(riseTime*riseTime);
+				var fallTime=0;
+				if(apexHeight/(gravity*0.5f)>0)fallTime=(int)Mathf.Sqrt(apexHeight/(gravity*0.5f));
 				
-				var endPos=pos+(oy+upBoundY)*a;
+				var endPos=pos+(riseTime+fallTime)*flatVelo;
 				endPos.y=0.5f;
 				
 			    GameObject.Find("Aimdecal").GetComponent<MeshRenderer>().enabled=true;
@@ -96,10 +96,10 @@ public class SteakThrowing : MonoBehaviour
 
 	public Vector3 GetReleaseVelocity()
 	{
-		var quat=transform.rotation*Vector3.forward;
+		var forward=transform.rotation*Vector3.forward;
 		// Adding 0.8 upward before normalising tilts the throw about 39 degrees above the facing
 		// direction.
-		var dir=quat+(new Vector3(0,0.8f,0));
+		var dir=forward+(new Vector3(0,0.8f,0));
 		dir.Normalize();
 		// The thrower's own velocity is inherited by the steak.
 		return dir*throwSpeed+(rigidbody.velocity);
@@ -107,8 +107,8 @@ public class SteakThrowing : MonoBehaviour
 	
 	public Vector3 GetReleasePosition()
 	{
-		var quat=transform.rotation*Vector3.forward;
+		var forward=transform.rotation*Vector3.forward;
 		// Release point is two units ahead so the steak starts clear of the thrower.
-		return transform.position+quat*2;
+		return transform.position+forward*2;
 	}
 }
