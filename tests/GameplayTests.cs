@@ -246,7 +246,7 @@ public class GameplayTests
 		Play();
 		// The mouse comes from behind the fat man, and the player stands clear of its path.
 		Exec("put Player 6 0 0");
-		var mouse = Spawn(GameObject.Find("Player").GetComponent<EnemySpawner>().mouseprefab, 0, -12);
+		var mouse = Spawn(GameObject.Find("Player").GetComponent<EnemySpawner>().mouseprefab, 0, -6);
 		var fatGuy = GameObject.Find("FatGuy");
 		for (var i = 0; i < 400 && !Emitter("tears").emit; i++) Exec("run 1");
 		Assert.True(Sound("femalescream").isPlaying);
